@@ -130,6 +130,8 @@ public class MainMenuPopUp : MonoBehaviour
     {
         //Remove all listeners from the positive button
         positiveButton.onClick.RemoveAllListeners();
+        //Show the positive button again, in case the last popup hid it
+        positiveButton.gameObject.SetActive(true);
     }
 
     #region DIALOG OPTIONS
@@ -264,7 +266,7 @@ public class MainMenuPopUp : MonoBehaviour
     {
         //Set the locked mode popup
         SetPopUpDetails("Sorry", "Sorry", "OK", "No", "This mode is locked! \n You have to complete atleast 5 levels of Survival mode to unlock this mode. ", null, null);
-        // Stays hidden for later popups too, since nothing here re-enables it.
+        // ResetPopup shows it again for the next popup.
         positiveButton.gameObject.SetActive(false);
     }
 
