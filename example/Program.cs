@@ -134,7 +134,7 @@ public class Scene
     static bool Press(Component target, string name)
     {
         MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
-            .Where(m => m.Name == name && (m.GetParameters().Length == 0 || m.GetParameters().Single().ParameterType == typeof(Action)))
+            .Where(m => m.Name == name && m.GetParameters().Length <= 1 && m.GetParameters().All(p => p.ParameterType == typeof(Action)))
             .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
         object[] arguments = method?.GetParameters().Length == 1 ? new object[] { (Action)(() => Console.WriteLine("The caller's action ran.")) } : null;
         method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, arguments, null);
