@@ -50,8 +50,7 @@ public class MainMenuPopUp : MonoBehaviour
         }
         
 
-        // These default close listeners are cleared from the positive button by the first
-        // ResetPopup, but stay on the negative button.
+        // These default close listeners are cleared from both buttons by the first ResetPopup.
         positiveButton.onClick.AddListener(() => PositiveButtonCallBack());
         negativeButton.onClick.AddListener(() => NegativeButtonCallBack());
     }
@@ -100,8 +99,7 @@ public class MainMenuPopUp : MonoBehaviour
             positiveButton.onClick.AddListener(()=>PositiveButtonCallBack());
         }
 
-        // The negative button is never cleared, so each call adds another listener and earlier
-        // negative actions keep running.
+        // ResetPopup cleared the negative button too, so only this popup's negative action runs.
         if (negativeCall != null)
         {
             negativeButton.onClick.AddListener(() => negativeCall());
@@ -130,6 +128,8 @@ public class MainMenuPopUp : MonoBehaviour
     {
         //Remove all listeners from the positive button
         positiveButton.onClick.RemoveAllListeners();
+        //Remove all listeners from the negative button
+        negativeButton.onClick.RemoveAllListeners();
         //Show the positive button again, in case the last popup hid it
         positiveButton.gameObject.SetActive(true);
     }

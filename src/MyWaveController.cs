@@ -187,19 +187,21 @@ public class MyWaveController : MonoBehaviour
     /// <returns>Wait time</returns>
     public IEnumerator WaitBeforeGenerateWave(float t)
     {
+        // Kept for the whole run: kills may move currentWave on while this wave's last delay runs.
+        WaveAttributes wave = currentWave;
         // The wave number is only shown after the start delay has elapsed.
         yield return new WaitForSeconds(t);
         // Displayed number is one-based: a waveIndex of 0 shows as "1".
-        txt_WaveIndex.text = (currentWave.waveIndex+1).ToString();
+        txt_WaveIndex.text = (wave.waveIndex+1).ToString();
         txt_WaveIndex.gameObject.SetActive(true);
         // If waveEnemies is 0 nothing spawns, no kill reaches the target count and the wave never
         // advances.
-        for (int i = 0; i < currentWave.waveEnemies; i++)
+        for (int i = 0; i < wave.waveEnemies; i++)
         {
             GenerateEnemy();
             // Float Random.Range is inclusive at both ends; a delay also follows the last enemy,
             // though nothing waits on it.
-            yield return new WaitForSeconds(Random.Range(currentWave.minGenrateRate, currentWave.maxGenrateRate));
+            yield return new WaitForSeconds(Random.Range(wave.minGenrateRate, wave.maxGenrateRate));
         }
     }
 

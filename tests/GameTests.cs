@@ -155,7 +155,11 @@ public class GameTests
         Assert.Equal("2", scene.waveText.text);
         Assert.Equal(4, scene.Spawned().Length);
 
-        PlayerLoop.Run(4f);
+        // The last enemy is killed at once, while its wave's delay after it still runs.
+        while (scene.Spawned().Length < 5)
+        {
+            PlayerLoop.Run(0.02f);
+        }
         Play("kill Zombie", "kill Crawler");
         Animator boss = scene.Spawned().Last();
         Assert.Equal(("Boss(Clone)", "BossRage"), (boss.gameObject.name, boss.runtimeAnimatorController.name));
@@ -164,5 +168,7 @@ public class GameTests
         Play("kill Boss");
         Assert.True(scene.missionPanel.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelsCleared"));
+        PlayerLoop.Run(2f);
+        Assert.Equal(6, scene.Spawned().Length);
     }
 }
