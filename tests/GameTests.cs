@@ -155,8 +155,8 @@ public class GameTests
         Assert.Equal("2", scene.waveText.text);
         Assert.Equal(4, scene.Spawned().Length);
 
-        // The last enemy is killed at once, while its wave's delay after it still runs.
-        while (scene.Spawned().Length < 5)
+        // The last enemy, due within the wave's 2 s gap, is killed at once, while the delay after it still runs.
+        for (int frame = 0; frame < 100 && scene.Spawned().Length < 5; frame++)
         {
             PlayerLoop.Run(0.02f);
         }
