@@ -245,12 +245,12 @@ public class MyWaveController : MonoBehaviour
     /// <summary>
     /// This function will called when player kill the enemy.
     /// </summary>
-    public void EnemyDie(string str)
+    public void EnemyDie(string enemyName)
     {
         // The string decides the path: exactly "Boss" advances the wave, anything else counts as
         // an ordinary kill.
-        Debug.Log(str);
-        if (str.Equals("Boss"))
+        Debug.Log(enemyName);
+        if (enemyName.Equals("Boss"))
         {
             GenerateWave();
 
